@@ -159,10 +159,9 @@ namespace VDSwitcher
 
 			// Read the sound file.
 			soundfile = VDCSettings.Default.SoundFile.Trim();
-			// An empty path selects the built-in sound whatever the Sound setting is. A custom
-			// file is read only when Sound is on and the file exists. Otherwise the array is empty
-			// and PlaySound stays silent.
-			if (soundfile == "")
+			// While Sound is on, an empty path selects the built-in sound, and a custom file is
+			// read when it exists. Otherwise the array is empty and PlaySound stays silent.
+			if (VDCSettings.Default.Sound && soundfile == "")
 			{
 				soundbinary = Properties.Resources.DefaultSound;
 			}
@@ -475,6 +474,13 @@ namespace VDSwitcher
 			{
 				MouseHook.GlobalMouseHook.Stop();
 			}
+
+			// A restarted form registers its own, so none of this form's handlers runs any more.
+			VirtualDesktop.Created -= VirtualDesktop_Created;
+			VirtualDesktop.Destroyed -= VirtualDesktop_Destroyed;
+			VirtualDesktop.CurrentChanged -= VirtualDesktop_CurrentChanged;
+			SystemEvents.DisplaySettingsChanged -= SystemEvent_DisplaySettingChanged;
+			watcher?.Dispose();
 		}
 
 		private void Form1_Load(object sender, EventArgs e)

@@ -53,12 +53,12 @@ namespace Settings
       ExeConfigurationFileMap configFile = new ExeConfigurationFileMap { ExeConfigFilename = ConfigName };
       Configuration config = ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None);
 
-      // Takes the first section of the applicationSettings group as the settings section. This
-      // lookup is outside the try, so a file without that group raises an exception to the caller
-      // instead of returning 2.
-      SettingElementCollection appSettings = (config.SectionGroups["applicationSettings"].Sections[0] as ClientSettingsSection).Settings;
+      // Takes the first section of the applicationSettings group as the settings section. A file
+      // without that group ends the load with 2.
+      SettingElementCollection appSettings;
       try
       {
+        appSettings = (config.SectionGroups["applicationSettings"].Sections[0] as ClientSettingsSection).Settings;
         // These keys are required. Get returns null for a missing key, and the resulting exception
         // ends the load with 2. Fields assigned before the missing key keep their new values, so a
         // failed load can leave a mix of old and new settings.
@@ -106,8 +106,7 @@ namespace Settings
     public int LoadFrom(int nSettingNo)
     {
       int nRes = 0;
-      // Only numbers below 1 are rejected here.
-      if (nSettingNo < 1)
+      if (nSettingNo < 1 || 5 < nSettingNo)
         return 1;
 
       // A fresh instance supplies the defaults, so each profile is built from defaults rather than
