@@ -33,6 +33,12 @@ namespace Tests
 
 		public static int Desktop => int.Parse(X("get_desktop"));
 
+		public static int ExitCodeAfterExit(this Process p)
+		{
+			p.WaitForExit();
+			return p.ExitCode;
+		}
+
 		public static Process Settings(string source, string target, string dir) =>
 			Process.Start(new ProcessStartInfo("mono", $"\"{Root}/002_Settings/bin/Debug/net48/Settings.exe\" {source} {target}") { UseShellExecute = false, WorkingDirectory = dir });
 

@@ -481,6 +481,8 @@ namespace VDSwitcher
 			VirtualDesktop.CurrentChanged -= VirtualDesktop_CurrentChanged;
 			SystemEvents.DisplaySettingsChanged -= SystemEvent_DisplaySettingChanged;
 			watcher?.Dispose();
+			// The tray icon goes with the form, so a restart leaves only the new one.
+			notifyIcon1.Dispose();
 		}
 
 		private void Form1_Load(object sender, EventArgs e)

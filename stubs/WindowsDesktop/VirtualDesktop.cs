@@ -130,6 +130,12 @@ namespace WindowsDesktop
 			IntPtr ev = Marshal.AllocHGlobal(X11.EventSize);
 			while (true)
 			{
+				// Polled rather than blocked in Xlib, so the thread ends with the program.
+				if (X11.XPending(display) == 0)
+				{
+					Thread.Sleep(10);
+					continue;
+				}
 				X11.XNextEvent(display, ev);
 				IntPtr atom = Marshal.ReadIntPtr(ev, 40);
 				if (Marshal.ReadInt32(ev, 0) != 28)  // PropertyNotify
