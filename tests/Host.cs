@@ -95,17 +95,17 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Counts the pixels of the colour on the screen, every other pixel in rows from top to bottom.
+		/// Counts the pixels of the colour in the area of the screen, every other pixel of every other row.
 		/// </summary>
-		public static int Pixels(Color color, int top = 0, int bottom = 768)
+		public static int Pixels(Color color, Rectangle area)
 		{
 			string shot = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
 			Run("import", $"-window root {shot}");
 			int count = 0;
 			using (Bitmap bitmap = new Bitmap(shot))
 			{
-				for (int y = top; y < bottom; y += 2)
-					for (int x = 0; x < bitmap.Width; x += 2)
+				for (int y = area.Top; y < area.Bottom; y += 2)
+					for (int x = area.Left; x < area.Right; x += 2)
 						count += bitmap.GetPixel(x, y).ToArgb() == color.ToArgb() ? 1 : 0;
 			}
 			File.Delete(shot);

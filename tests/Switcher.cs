@@ -40,13 +40,16 @@ namespace Tests
 		public bool AboutShown => X("search --onlyvisible --name ^VDSwitcher$") != "";
 
 		/// <summary>
-		/// Clicks the item (About, Enable, Reload, Close) of the tray icon's menu.
+		/// Clicks the item (About, Enable, Reload, Close) of the tray icon's menu, or leaves it open.
 		/// </summary>
-		public void Menu(int item)
+		public void Menu(int item = -1)
 		{
+			// The number shown over the screen takes the clicks while it lasts.
+			Thread.Sleep(1000);
 			X("mousemove 1010 12 click 3");
 			Thread.Sleep(700);
-			X($"mousemove 940 {24 + 22 * item} click 1");
+			if (item >= 0)
+				X($"mousemove 940 {24 + 22 * item} click 1");
 			Thread.Sleep(300);
 		}
 
