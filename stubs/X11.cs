@@ -2,6 +2,7 @@
 // (libX11, 64-bit layouts of the X event structures).
 using System;
 using System.Runtime.InteropServices;
+using System.Threading;
 
 static class X11
 {
@@ -21,6 +22,24 @@ static class X11
 	[DllImport(Lib)] public static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
 	[DllImport(Lib)] public static extern bool XQueryPointer(IntPtr display, IntPtr window, out IntPtr root, out IntPtr child, out int rootX, out int rootY, out int winX, out int winY, out int mask);
 	[DllImport(Lib)] static extern int XGetWindowProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr offset, IntPtr length, bool delete, IntPtr type, out IntPtr actualType, out int format, out IntPtr count, out IntPtr after, out IntPtr data);
+
+	/// <summary>
+	/// Waits for the next event while running says so. It polls rather than blocks in Xlib, so
+	/// that the thread ends with the program.
+	/// </summary>
+	public static bool NextEvent(IntPtr display, IntPtr ev, Func<bool> running)
+	{
+		while (running())
+		{
+			if (XPending(display) > 0)
+			{
+				XNextEvent(display, ev);
+				return true;
+			}
+			Thread.Sleep(5);
+		}
+		return false;
+	}
 
 	/// <summary>
 	/// The values of a 32-bit property of the window (CARDINAL, WINDOW, ...), or none.

@@ -71,7 +71,7 @@ namespace Tests
 				Assert.NotEmpty(played);
 				Assert.Equal(4000, Enumerable.Range(0, played.Length / 2).Max(i => BitConverter.ToInt16(played, i * 2)));
 
-				foreach (string[] off in new[] { new[] { "Sound=False" }, new[] { "Sound=True", "SoundFile=missing.wav" } })
+				foreach (string[] off in new[] { new[] { "Sound=False", "SoundFile=" }, new[] { "Sound=True", "SoundFile=missing.wav" } })
 				{
 					s.Reload(off);
 					File.Delete(s.Sound);

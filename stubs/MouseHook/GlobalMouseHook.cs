@@ -92,14 +92,8 @@ namespace MouseHook
 			X11.XFlush(display);
 
 			IntPtr cookie = Marshal.AllocHGlobal(X11.EventSize);
-			while (IsHooking)
+			while (X11.NextEvent(display, cookie, () => IsHooking))
 			{
-				if (X11.XPending(display) == 0)
-				{
-					Thread.Sleep(5);
-					continue;
-				}
-				X11.XNextEvent(display, cookie);
 				if (Marshal.ReadInt32(cookie, 0) != GenericEvent || Marshal.ReadInt32(cookie, 32) != opcode || !XGetEventData(display, cookie))
 				{
 					continue;

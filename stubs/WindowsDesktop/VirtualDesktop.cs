@@ -128,15 +128,8 @@ namespace WindowsDesktop
 			int current = Read("_NET_CURRENT_DESKTOP");
 			X11.XSelectInput(display, root, (IntPtr)0x400000);              // PropertyChangeMask
 			IntPtr ev = Marshal.AllocHGlobal(X11.EventSize);
-			while (true)
+			while (X11.NextEvent(display, ev, () => true))
 			{
-				// Polled rather than blocked in Xlib, so the thread ends with the program.
-				if (X11.XPending(display) == 0)
-				{
-					Thread.Sleep(10);
-					continue;
-				}
-				X11.XNextEvent(display, ev);
 				IntPtr atom = Marshal.ReadIntPtr(ev, 40);
 				if (Marshal.ReadInt32(ev, 0) != 28)  // PropertyNotify
 				{
