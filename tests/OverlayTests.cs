@@ -49,8 +49,8 @@ namespace Tests
 				Assert.NotEqual(0, Pixels(Color.Lime, new Rectangle(0, 430, 1024, 338)));
 				Thread.Sleep(3000);
 				Assert.Equal(0, Pixels(Color.Lime, Screen));
-				byte[] played = File.ReadAllBytes(s.Sound);
-				Assert.True(played.Length > 0 && played.All(b => b == 0x80));
+				Assert.True(Until(() => s.Played.Length > 0));
+				Assert.True(s.Played.All(b => b == 0x80));
 
 				s.Reload("Number=False");
 				s.Click(1020, 384, 5);
@@ -66,18 +66,18 @@ namespace Tests
 				File.WriteAllBytes(Path.Combine(s.Dir, "tone.wav"), Wave(16, Enumerable.Range(0, 16000).Select(i => i % 2 == 0 ? 8000 : -8000).ToArray()));
 				s.Reload();
 				s.Click(1020, 384, 5);
-				Thread.Sleep(1500);
-				byte[] played = File.ReadAllBytes(s.Sound);
-				Assert.NotEmpty(played);
+				Assert.True(Until(() => s.Played.Length > 0));
+				byte[] played = s.Played;
 				Assert.Equal(4000, Enumerable.Range(0, played.Length / 2).Max(i => BitConverter.ToInt16(played, i * 2)));
 
 				foreach (string[] off in new[] { new[] { "Sound=False", "SoundFile=" }, new[] { "Sound=True", "SoundFile=missing.wav" } })
 				{
 					s.Reload(off);
-					File.Delete(s.Sound);
+					foreach (string file in Directory.GetFiles(s.Dir, "out.raw*"))
+						File.Delete(file);
 					s.Click(1020, 384, 4);
 					Thread.Sleep(1500);
-					Assert.False(File.Exists(s.Sound));
+					Assert.Empty(s.Played);
 				}
 			}
 		}

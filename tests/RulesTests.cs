@@ -51,7 +51,7 @@ namespace Tests
 				s.Menu(1);
 				Assert.Equal(2, s.Click(1020, 384, 5));
 				s.Menu();
-				Assert.NotEqual(0, Pixels(mark, check));
+				Assert.True(Until(() => Pixels(mark, check) != 0));
 				X("key Escape");
 			}
 		}

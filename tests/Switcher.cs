@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 using static Tests.Host;
@@ -9,7 +10,8 @@ namespace Tests
 {
 	/// <summary>
 	/// VDSwitcher run as its start command runs it, from a copy of the build output with its own
-	/// settings, home (registry, and an ALSA device that writes what is played to out.raw) and
+	/// settings, home (registry, and an ALSA device that writes what is played to out.raw, one
+	/// file for each player: out.raw.0001 and so on) and
 	/// working folder, on desktop 0 of 4.
 	/// </summary>
 	sealed class Switcher : IDisposable
@@ -18,7 +20,11 @@ namespace Tests
 		public readonly Process Process;
 
 		public string Config => Path.Combine(Dir, "VDSwitcher.exe.config");
-		public string Sound => Path.Combine(Dir, "out.raw");
+		/// <summary>
+		/// The samples played so far. Each switch starts two players, and Mono's SoundPlayer.Stop
+		/// can end the first one before it wrote anything.
+		/// </summary>
+		public byte[] Played => Directory.GetFiles(Dir, "out.raw*").OrderBy(f => f).SelectMany(File.ReadAllBytes).ToArray();
 
 		public Switcher(params string[] settings)
 		{
@@ -27,7 +33,7 @@ namespace Tests
 			X("mousemove 512 384");
 			foreach (string file in Directory.GetFiles(Path.Combine(Root, "001_VDSwitcher/bin/Debug/net48")))
 				File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
-			File.WriteAllText(Path.Combine(Dir, ".asoundrc"), "pcm.!default { type file; slave.pcm \"null\"; file \"out.raw\"; format \"raw\" }\n");
+			File.WriteAllText(Path.Combine(Dir, ".asoundrc"), "pcm.!default { type file; slave.pcm \"null\"; file \"out.raw\"; format \"raw\"; truncate false }\n");
 			Set(Config, settings);
 			ProcessStartInfo info = new ProcessStartInfo("mono", "VDSwitcher.exe") { UseShellExecute = false, WorkingDirectory = Dir };
 			info.EnvironmentVariables["HOME"] = Dir;

@@ -57,14 +57,14 @@ namespace Tests
 			using (Switcher s = new Switcher())
 			{
 				X("set_desktop 2");
-				Thread.Sleep(500);
+				Thread.Sleep(1000);
 				Assert.Equal(3, s.Click(1020, 384, 5));
 				X("set_num_desktops 6");
-				Thread.Sleep(500);
+				Thread.Sleep(1000);
 				Assert.Equal(4, s.Click(1020, 384, 5));
 				Assert.Equal(5, s.Click(1020, 384, 5));
 				X("set_num_desktops 3");
-				Thread.Sleep(500);
+				Thread.Sleep(1000);
 				Assert.Equal(2, Desktop);
 				// WrapAround: the last of three goes to the first.
 				Assert.Equal(0, s.Click(1020, 384, 5));
