@@ -4,6 +4,8 @@
 # and trayer (the notification area) where they aren't running, then runs the command given,
 # by default VDSwitcher from the build output.
 here=$(cd "$(dirname "$0")" && pwd)
+# Mono's X input method crashed now and then on the key events that the programs simulate.
+export MONO_WINFORMS_XIM_STYLE=disabled
 if [ -z "$DISPLAY" ]; then
 	n=99
 	while [ -e /tmp/.X$n-lock ]; do n=$((n + 1)); done
