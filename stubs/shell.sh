@@ -9,7 +9,7 @@ export MONO_WINFORMS_XIM_STYLE=disabled
 if [ -z "$DISPLAY" ]; then
 	n=99
 	while [ -e /tmp/.X$n-lock ]; do n=$((n + 1)); done
-	Xvfb :$n -screen 0 1024x768x24 -nolisten tcp >/dev/null 2>&1 &
+	Xvfb :$n -screen 0 1024x768x24 -nolisten tcp -noreset >/dev/null 2>&1 &
 	export DISPLAY=:$n
 	echo "DISPLAY=$DISPLAY"
 	for i in $(seq 50); do xprop -root >/dev/null 2>&1 && break; sleep 0.1; done
