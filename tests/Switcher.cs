@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -51,7 +52,8 @@ namespace Tests
 		public void Menu(int item = -1)
 		{
 			// The number shown over the screen takes the clicks while it lasts.
-			Thread.Sleep(1000);
+			Until(() => Pixels(Color.Lime, new Rectangle(0, 0, 1024, 768)) == 0);
+			Thread.Sleep(300);
 			X("mousemove 1010 12 click 3");
 			Thread.Sleep(700);
 			if (item >= 0)
