@@ -112,8 +112,14 @@ namespace WindowsDesktop
 		private static int Read(string name)
 		{
 			IntPtr display = X11.XOpenDisplay(IntPtr.Zero);
-			long[] value = X11.GetProperty(display, X11.XDefaultRootWindow(display), name);
+			int value = Read(display, name);
 			X11.XCloseDisplay(display);
+			return value;
+		}
+
+		private static int Read(IntPtr display, string name)
+		{
+			long[] value = X11.GetProperty(display, X11.XDefaultRootWindow(display), name);
 			return value.Length == 0 ? 0 : (int)value[0];
 		}
 
@@ -124,8 +130,8 @@ namespace WindowsDesktop
 			IntPtr countAtom = X11.XInternAtom(display, "_NET_NUMBER_OF_DESKTOPS", false);
 			IntPtr currentAtom = X11.XInternAtom(display, "_NET_CURRENT_DESKTOP", false);
 			IntPtr clientsAtom = X11.XInternAtom(display, "_NET_CLIENT_LIST", false);
-			int count = Read("_NET_NUMBER_OF_DESKTOPS");
-			int current = Read("_NET_CURRENT_DESKTOP");
+			int count = Read(display, "_NET_NUMBER_OF_DESKTOPS");
+			int current = Read(display, "_NET_CURRENT_DESKTOP");
 			X11.XSelectInput(display, root, (IntPtr)0x400000);              // PropertyChangeMask
 			IntPtr ev = Marshal.AllocHGlobal(X11.EventSize);
 			while (X11.NextEvent(display, ev, () => true))
@@ -137,7 +143,7 @@ namespace WindowsDesktop
 				}
 				if (atom == countAtom)
 				{
-					int now = Read("_NET_NUMBER_OF_DESKTOPS");
+					int now = Read(display, "_NET_NUMBER_OF_DESKTOPS");
 					for (; count < now; count++)
 					{
 						Created?.Invoke(null, new VirtualDesktop(count));
@@ -149,7 +155,7 @@ namespace WindowsDesktop
 				}
 				else if (atom == currentAtom)
 				{
-					int now = Read("_NET_CURRENT_DESKTOP");
+					int now = Read(display, "_NET_CURRENT_DESKTOP");
 					if (now != current)
 					{
 						VirtualDesktop old = new VirtualDesktop(current);
