@@ -16,6 +16,8 @@ namespace Tests
 	/// </summary>
 	static class Host
 	{
+		public static readonly Rectangle Screen = new Rectangle(0, 0, 1024, 768);
+
 		public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
 
 		public static string Run(string file, string args, string dir = null)

@@ -13,8 +13,6 @@ namespace Tests
 	/// </summary>
 	public class OverlayTests
 	{
-		private static readonly Rectangle Screen = new Rectangle(0, 0, 1024, 768);
-
 		/// <summary>
 		/// A mono WAV file of the samples, 8-bit or 16-bit.
 		/// </summary>
@@ -73,7 +71,7 @@ namespace Tests
 				foreach (string[] off in new[] { new[] { "Sound=False", "SoundFile=" }, new[] { "Sound=True", "SoundFile=missing.wav" } })
 				{
 					s.Reload(off);
-					foreach (string file in Directory.GetFiles(s.Dir, "out.raw*"))
+					foreach (string file in s.SoundFiles)
 						File.Delete(file);
 					s.Click(1020, 384, 4);
 					Thread.Sleep(1500);

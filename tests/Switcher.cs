@@ -22,10 +22,12 @@ namespace Tests
 
 		public string Config => Path.Combine(Dir, "VDSwitcher.exe.config");
 		/// <summary>
-		/// The samples played so far. Each switch starts two players, and Mono's SoundPlayer.Stop
-		/// can end the first one before it wrote anything.
+		/// The samples played so far. Each switch starts two players, each writing a file of its
+		/// own: in one shared file the later opening could truncate what the other had written.
 		/// </summary>
-		public byte[] Played => Directory.GetFiles(Dir, "out.raw*").OrderBy(f => f).SelectMany(File.ReadAllBytes).ToArray();
+		public byte[] Played => SoundFiles.OrderBy(f => f).SelectMany(File.ReadAllBytes).ToArray();
+
+		public string[] SoundFiles => Directory.GetFiles(Dir, "out.raw*");
 
 		public Switcher(params string[] settings)
 		{
@@ -52,7 +54,7 @@ namespace Tests
 		public void Menu(int item = -1)
 		{
 			// The number shown over the screen takes the clicks while it lasts.
-			Until(() => Pixels(Color.Lime, new Rectangle(0, 0, 1024, 768)) == 0);
+			Until(() => Pixels(Color.Lime, Screen) == 0);
 			Thread.Sleep(300);
 			X("mousemove 1010 12 click 3");
 			Thread.Sleep(700);
