@@ -212,9 +212,13 @@ namespace VDSwitcher
 			// OrderBy: There is a possibility that the AllScreens order of each environment is random. 
 			int i = 0;
 			// Screens are sorted by device name so each entry of fs0 keeps to the same monitor
-			// across calls. fs0 has one form per screen present at construction.
+			// across calls. A screen attached after construction gets a form of its own here.
 			foreach (var screen in Screen.AllScreens.OrderBy(z => z.DeviceName))
 			{
+				if (fs0.Count <= i)
+				{
+					fs0.Add(new VDSwitcher());
+				}
 				fs0[i].Width = screen.Bounds.Width;
 				fs0[i].Height = screen.Bounds.Height;
 				fs0[i].Left = screen.Bounds.Left;
@@ -661,8 +665,12 @@ namespace VDSwitcher
 						}
 						if (VDCSettings.Default.Number)
 						{
-							// This indexes fs0 by the current screen count. It relies on fs0
-							// having at least that many forms.
+							// This indexes fs0 by the current screen count, so screens attached
+							// since the last layout get their forms first.
+							if (fs0.Count < Screen.AllScreens.Count())
+							{
+								InitialScreen();
+							}
 							for (int i = 0; i < Screen.AllScreens.Count(); i++)
 							{
 								fs0[i].Show(currentOfDesktopNumber);

@@ -83,7 +83,7 @@ namespace Settings
       }
       catch
       {
-        MessageBox.Show("", "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        MessageBox.Show(string.Format("設定ファイルの形式が正しくありません。\r\n({0})", Path.GetFileName(ConfigName)), "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
         return 2;
       }
       try
@@ -133,6 +133,7 @@ namespace Settings
       Sound           = s.Sound;
       SoundFile       = s.SoundFile;
       SoundVolume     = s.SoundVolume;
+      UseApi          = s.UseApi;
 
       // Profile 1 is the defaults unchanged.
       if (nSettingNo == 1)
