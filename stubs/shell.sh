@@ -23,6 +23,6 @@ if [ -z "$(xdotool search --classname trayer 2>/dev/null)" ]; then
 	for i in $(seq 50); do [ -n "$(xdotool search --classname trayer 2>/dev/null)" ] && break; sleep 0.1; done
 fi
 if [ $# -eq 0 ]; then
-	set -- mono "$here/../001_VDSwitcher/bin/Debug/net48/VDSwitcher.exe"
+	set -- mono "$here/../VDSwitcher/bin/Debug/net48/VDSwitcher.exe"
 fi
 "$@"

@@ -42,7 +42,7 @@ namespace Tests
 		}
 
 		public static Process Settings(string source, string target, string dir) =>
-			Process.Start(new ProcessStartInfo("mono", $"\"{Root}/002_Settings/bin/Debug/net48/Settings.exe\" {source} {target}") { UseShellExecute = false, WorkingDirectory = dir });
+			Process.Start(new ProcessStartInfo("mono", $"\"{Root}/Settings/bin/Debug/net48/Settings.exe\" {source} {target}") { UseShellExecute = false, WorkingDirectory = dir });
 
 		/// <summary>
 		/// Answers the message box titled title with its OK button.

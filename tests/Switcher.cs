@@ -34,7 +34,7 @@ namespace Tests
 			X("set_num_desktops 4");
 			X("set_desktop 0");
 			X("mousemove 512 384");
-			foreach (string file in Directory.GetFiles(Path.Combine(Root, "001_VDSwitcher/bin/Debug/net48")))
+			foreach (string file in Directory.GetFiles(Path.Combine(Root, "VDSwitcher/bin/Debug/net48")))
 				File.Copy(file, Path.Combine(Dir, Path.GetFileName(file)));
 			File.WriteAllText(Path.Combine(Dir, ".asoundrc"), "pcm.!default { type file; slave.pcm \"null\"; file \"out.raw\"; format \"raw\"; truncate false }\n");
 			Set(Config, settings);
