@@ -42,7 +42,6 @@ namespace Settings
     // 戻値:エラー情報(0:成功 1:読み出し失敗 2:設定形式不適合)
     public int LoadFrom(string ConfigName)
     {
-      int nRes = 0;
       // With no file, a warning is shown, every field keeps its current value and 1 is returned.
       if (!File.Exists(ConfigName))
       {
@@ -97,7 +96,7 @@ namespace Settings
         UseApi          = appSettings.Get("UseApi").Value.ValueXml.InnerText;
       }
       catch{}
-      return nRes;
+      return 0;
     }
 
     // 番号指定で設定情報を読み込み
@@ -105,7 +104,6 @@ namespace Settings
     // 戻値:エラー情報(0:成功 1:番号異常)
     public int LoadFrom(int nSettingNo)
     {
-      int nRes = 0;
       if (nSettingNo < 1 || 5 < nSettingNo)
         return 1;
 
@@ -171,7 +169,7 @@ namespace Settings
         FontSize           = "600";
         FontBorder      = "8";
       }
-      return nRes;
+      return 0;
     }
 
     // 指定パスの設定ファイルに設定情報を保存
@@ -211,13 +209,11 @@ namespace Settings
         // built and added instead.
         if (appSettings.Get("DateTime") == null)
         {
-          var bok = new System.Configuration.SettingElement("DateTime", System.Configuration.SettingsSerializeAs.String);
-          bok.Value = new System.Configuration.SettingValueElement();
-          // This document only serves to create the value element that holds the setting's text.
-          var document = new System.Xml.XmlDocument();
-          bok.Value.ValueXml = document.CreateElement("value");
-          bok.Value.ValueXml.InnerText = DateTime;
-          appSettings.Add(bok);
+          var setting = new SettingElement("DateTime", SettingsSerializeAs.String);
+          setting.Value = new SettingValueElement();
+          setting.Value.ValueXml = new XmlDocument().CreateElement("value");
+          setting.Value.ValueXml.InnerText = DateTime;
+          appSettings.Add(setting);
           
         }
         else
@@ -226,12 +222,11 @@ namespace Settings
         // Same handling as DateTime for a file that lacks this key.
         if (appSettings.Get("DateTimeFormat") == null)
         {
-          var bok = new System.Configuration.SettingElement("DateTimeFormat", System.Configuration.SettingsSerializeAs.String);
-          bok.Value = new System.Configuration.SettingValueElement();
-          var document = new System.Xml.XmlDocument();
-          bok.Value.ValueXml = document.CreateElement("value");
-          bok.Value.ValueXml.InnerText = DateTimeFormat;
-          appSettings.Add(bok);
+          var setting = new SettingElement("DateTimeFormat", SettingsSerializeAs.String);
+          setting.Value = new SettingValueElement();
+          setting.Value.ValueXml = new XmlDocument().CreateElement("value");
+          setting.Value.ValueXml.InnerText = DateTimeFormat;
+          appSettings.Add(setting);
         }
         else
           appSettings.Get("DateTimeFormat").Value.ValueXml.InnerText = DateTimeFormat;
@@ -246,12 +241,11 @@ namespace Settings
         // Same handling as DateTime for a file that lacks this key.
         if (appSettings.Get("SoundVolume") == null)
         {
-          var bok = new System.Configuration.SettingElement("SoundVolume", System.Configuration.SettingsSerializeAs.String);
-          bok.Value = new System.Configuration.SettingValueElement();
-          var document = new System.Xml.XmlDocument();
-          bok.Value.ValueXml = document.CreateElement("value");
-          bok.Value.ValueXml.InnerText = SoundVolume;
-          appSettings.Add(bok);
+          var setting = new SettingElement("SoundVolume", SettingsSerializeAs.String);
+          setting.Value = new SettingValueElement();
+          setting.Value.ValueXml = new XmlDocument().CreateElement("value");
+          setting.Value.ValueXml.InnerText = SoundVolume;
+          appSettings.Add(setting);
         }
         else
           appSettings.Get("SoundVolume").Value.ValueXml.InnerText = SoundVolume;
@@ -259,12 +253,11 @@ namespace Settings
         // Same handling as DateTime for a file that lacks this key.
         if (appSettings.Get("UseApi") == null)
         {
-          var bok = new System.Configuration.SettingElement("UseApi", System.Configuration.SettingsSerializeAs.String);
-          bok.Value = new System.Configuration.SettingValueElement();
-          var document = new System.Xml.XmlDocument();
-          bok.Value.ValueXml = document.CreateElement("value");
-          bok.Value.ValueXml.InnerText = UseApi;
-          appSettings.Add(bok);
+          var setting = new SettingElement("UseApi", SettingsSerializeAs.String);
+          setting.Value = new SettingValueElement();
+          setting.Value.ValueXml = new XmlDocument().CreateElement("value");
+          setting.Value.ValueXml.InnerText = UseApi;
+          appSettings.Add(setting);
         }
         else
           appSettings.Get("UseApi").Value.ValueXml.InnerText = UseApi;
