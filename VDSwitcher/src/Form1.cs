@@ -28,9 +28,9 @@ namespace VDSwitcher
 		/// These are private message ids above WM_USER. Posting them queues the switch for the
 		/// form's UI thread instead of running it inside the hook callback or timer.
 		/// </summary>
-		private const int WM_USER_LEFT = 0x0400 + 10;
-		private const int WM_USER_RIGHT = 0x0400 + 11;
-		private const int WM_USER_SHOW = 0x0400 + 12;
+		private const int WM_USER_LEFT = WM_USER + 10;
+		private const int WM_USER_RIGHT = WM_USER + 11;
+		private const int WM_USER_SHOW = WM_USER + 12;
 
 		#endregion // Define.
 
@@ -64,8 +64,7 @@ namespace VDSwitcher
 
 		private int VirtualDesktop_FromDesktop(VirtualDesktop desktop)
 		{
-			int i;
-			for (i = 0; i < desktops.Count(); ++i)
+			for (int i = 0; i < desktops.Count(); ++i)
 			{
 				if (desktop.Equals(desktops[i]))
 				{
@@ -99,7 +98,7 @@ namespace VDSwitcher
 		#endregion // VirtualDesktop operation
 
 		#region Temporary variable.
-		private static List<VDSwitcher> fs0;
+		private static List<VDSwitcher> numberForms;
 		private SoundPlayer player = null;
 		private string soundfile;
 		private byte[] soundbinary;
@@ -151,10 +150,10 @@ namespace VDSwitcher
 			currentOfDesktopNumber = VirtualDesktop_FromDesktop(VirtualDesktop.Current);
 
 			// Generate a form for the character display.
-			fs0 = new List<VDSwitcher>();
+			numberForms = new List<VDSwitcher>();
 			foreach (Screen s in Screen.AllScreens)
 			{
-				fs0.Add(new VDSwitcher());
+				numberForms.Add(new VDSwitcher());
 			}
 
 			// Read the sound file.
@@ -211,18 +210,18 @@ namespace VDSwitcher
 		{
 			// OrderBy: There is a possibility that the AllScreens order of each environment is random. 
 			int i = 0;
-			// Screens are sorted by device name so each entry of fs0 keeps to the same monitor
-			// across calls. A screen attached after construction gets a form of its own here.
+			// Screens are sorted by device name so each entry of numberForms keeps to the same
+			// monitor across calls. A screen attached after construction gets a form of its own here.
 			foreach (var screen in Screen.AllScreens.OrderBy(z => z.DeviceName))
 			{
-				if (fs0.Count <= i)
+				if (numberForms.Count <= i)
 				{
-					fs0.Add(new VDSwitcher());
+					numberForms.Add(new VDSwitcher());
 				}
-				fs0[i].Width = screen.Bounds.Width;
-				fs0[i].Height = screen.Bounds.Height;
-				fs0[i].Left = screen.Bounds.Left;
-				fs0[i].Top = screen.Bounds.Top;
+				numberForms[i].Width = screen.Bounds.Width;
+				numberForms[i].Height = screen.Bounds.Height;
+				numberForms[i].Left = screen.Bounds.Left;
+				numberForms[i].Top = screen.Bounds.Top;
 				i++;
 			}
 		}
@@ -240,7 +239,7 @@ namespace VDSwitcher
 
 		// Perform launch used in VDS from mouse event
 
-		private void hookMouseTest(ref MouseHook.GlobalMouseHook.StateMouse s)
+		private void hookMouse(ref MouseHook.GlobalMouseHook.StateMouse s)
 		{
 			// Get the position of the mouse.
 			Point cursorPosition = new Point(s.X, s.Y);
@@ -255,15 +254,15 @@ namespace VDSwitcher
 			}
 			
 			// The movement of the mouse direction.
-			bool condition0 = VDSHelper.IsConditionChange(screenArea, s);
-			bool condition1 = VDSHelper.IsConditionShow(screenArea, prev);
+			bool conditionChange = VDSHelper.IsConditionChange(screenArea, s);
+			bool conditionShow = VDSHelper.IsConditionShow(screenArea, prev);
 
-			// 1: Horizontal 2: Vertical.
+			// 1: A switch was posted.
 			int mode = 0;
 
-			if (condition0 || condition1)
+			if (conditionChange || conditionShow)
 			{
-				if (condition0)
+				if (conditionChange)
 				{
 					MouseHook.GlobalMouseHook.Stroke right = MouseHook.GlobalMouseHook.Stroke.WHEEL_DOWN;
 					MouseHook.GlobalMouseHook.Stroke left = MouseHook.GlobalMouseHook.Stroke.WHEEL_UP;
@@ -297,7 +296,7 @@ namespace VDSwitcher
 				prev.Y = s.Y;
 
 				// For display only.
-				if (condition1 || (mode == 1))
+				if (conditionShow || (mode == 1))
 				{
 					PostMessage(this.Handle, WM_USER_SHOW, mode, 0);
 				}
@@ -365,8 +364,8 @@ namespace VDSwitcher
 			{
 				// Due to the problem of automatic generation of empty form, hide it and fix it.
 				this.Hide();
-				// Opacity is a 0 to 1 fraction, so any value of 1 or more is fully opaque.
-				Opacity = 100.0;
+				// A restarted form, started transparent, is fully opaque from now on.
+				Opacity = 1.0;
 			}
 			// Ticks before the hide return here, so edge switching stays off while the splash form
 			// is shown.
@@ -398,7 +397,7 @@ namespace VDSwitcher
 				// In tablet mode a switch only fires again after the pointer moves away from where
 				// the last switch happened. This stops a resting pointer from flipping desktops on
 				// every tick.
-				repeating = moveDistance < 20 ? true : false;
+				repeating = moveDistance < 20;
 			}
 
 			int mode = 0;
@@ -457,7 +456,7 @@ namespace VDSwitcher
 
 				// Any switch on this tick arms the tablet-mode guard. A tick that shows without
 				// switching clears it.
-				repeating = (mode == 1) ? true : false;
+				repeating = mode == 1;
 				if (mode == 1 && VDCSettings.Default.SideMode.ToLower() == "nowheel")
 				{
 					// In nowheel mode the stored position goes back to the origin after a switch.
@@ -502,7 +501,7 @@ namespace VDSwitcher
 				return;
 			}
 
-			MouseHook.GlobalMouseHook.AddEvent(this.hookMouseTest);
+			MouseHook.GlobalMouseHook.AddEvent(this.hookMouse);
 			MouseHook.GlobalMouseHook.Start();
 
 			// Watch for new configuration files.
@@ -588,7 +587,7 @@ namespace VDSwitcher
 			Process.Start("http://" + (sender as LinkLabel).Text);
 		}
 
-		#region WndsProc : Virtual desktop control process (Keyboard)
+		#region WndProc : Virtual desktop control process (Keyboard)
 		protected override void WndProc(ref System.Windows.Forms.Message m)
 		{
 			switch (m.Msg)
@@ -665,15 +664,15 @@ namespace VDSwitcher
 						}
 						if (VDCSettings.Default.Number)
 						{
-							// This indexes fs0 by the current screen count, so screens attached
-							// since the last layout get their forms first.
-							if (fs0.Count < Screen.AllScreens.Count())
+							// This indexes numberForms by the current screen count, so screens
+							// attached since the last layout get their forms first.
+							if (numberForms.Count < Screen.AllScreens.Count())
 							{
 								InitialScreen();
 							}
 							for (int i = 0; i < Screen.AllScreens.Count(); i++)
 							{
-								fs0[i].Show(currentOfDesktopNumber);
+								numberForms[i].Show(currentOfDesktopNumber);
 							}
 						}
 					}
@@ -684,7 +683,7 @@ namespace VDSwitcher
 
 			base.WndProc(ref m);
 		}
-		#endregion // WndsProc : Data communication between include control thread operation
+		#endregion // WndProc : Virtual desktop control process (Keyboard)
 
 		private void reloadToolStripMenuItem_Click(object sender, EventArgs e)
 		{
